@@ -159,7 +159,7 @@ public class ButtonLevel : MonoBehaviour
     public void Click()
     {
         // Blocked levels do not respond to clicks.
-        if (levelState == LevelState.Block)
+        if (levelState == LevelState.Locked)
         {
             return;
         }

@@ -48,6 +48,13 @@ public class DictionaryEditor : MonoBehaviour {
 
     private List<string> wordCut = new List<string>();
 
+    void Update () {
+        if (checkOccurrences) {
+            CheckOccurrences ();
+            checkOccurrences = false;
+        }
+    }
+
     public void CheckOccurrences () {
         string numDiff = (numSyllables == 2  ? "Medium" : (numSyllables == 3  ? "Hard" : "Extrem"));
         // The word-list folder name for each syllable count: 2 uses 6, 3 uses 9, 4 uses 8.

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// inAnim is true while a panel animates; buttons and counters wait for it.
+/// </summary>
+public class UI : MonoBehaviour
+{
+    public bool inAnim;
+}

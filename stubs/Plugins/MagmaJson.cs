@@ -1,0 +1,37 @@
+// Stand-in for the plugin's JSON reader, handed on to System.Text.Json: objects become
+// Dictionary<string, object>, arrays List<object>, numbers long or double; bad JSON gives null.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+
+namespace Nix.Text.Json
+{
+    public static class MagmaJson
+    {
+        public static object Deserialize(string json)
+        {
+            try
+            {
+                using (JsonDocument doc = JsonDocument.Parse(json)) return Convert(doc.RootElement);
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
+        }
+
+        static object Convert(JsonElement e)
+        {
+            switch (e.ValueKind)
+            {
+                case JsonValueKind.Object: return e.EnumerateObject().ToDictionary(p => p.Name, p => Convert(p.Value));
+                case JsonValueKind.Array: return e.EnumerateArray().Select(Convert).ToList();
+                case JsonValueKind.String: return e.GetString();
+                case JsonValueKind.Number: long l; return e.TryGetInt64(out l) ? (object)l : e.GetDouble();
+                case JsonValueKind.True: return true;
+                case JsonValueKind.False: return false;
+                default: return null;
+            }
+        }
+    }
+}
