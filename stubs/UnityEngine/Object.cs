@@ -41,6 +41,7 @@ namespace UnityEngine
                     if (mb.enabled && mb.gameObject.activeInHierarchy) mb.Send("OnDisable");
                     mb.Send("OnDestroy");
                     Engine.routines.RemoveAll(r => r.owner == mb);
+                    Engine.behaviours.Remove(mb);
                 }
                 comp.gameObject.components.Remove(comp);
             }
