@@ -40,7 +40,7 @@ namespace UnityEngine
                 {
                     if (mb.enabled && mb.gameObject.activeInHierarchy) mb.Send("OnDisable");
                     mb.Send("OnDestroy");
-                    Engine.routines.RemoveAll(r => r.owner == mb);
+                    Engine.StopRoutines(mb);
                     Engine.behaviours.Remove(mb);
                 }
                 comp.gameObject.components.Remove(comp);
@@ -248,6 +248,11 @@ namespace UnityEngine
             r.resumeAt = w != null ? Time.time + w.seconds : 0;
         }
 
+        internal static void StopRoutines(MonoBehaviour owner)
+        {
+            foreach (Routine r in routines.Where(r => r.owner == owner)) r.done = true;
+        }
+
         internal static void ActiveChanged(GameObject go, bool wasActive)
         {
             if (go.activeInHierarchy == wasActive) return;
@@ -258,7 +263,7 @@ namespace UnityEngine
                 if (wasActive)
                 {
                     if (mb.enabled) mb.Send("OnDisable");
-                    foreach (Routine r in routines.Where(r => r.owner == mb)) r.done = true;
+                    StopRoutines(mb);
                 }
                 else mb.Activate();
             }
