@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A clover that flies when won; Reset puts it back where Init found it.
+/// A clover whose resting place Init keeps; Reset puts it back there.
 /// </summary>
 public class CloverFX : MonoBehaviour
 {

@@ -108,8 +108,8 @@ public class Game : MonoBehaviour
     {
         ButtonWord slot = syllFound[picked.Count];
         slot.setText(btn.word);
-        slot.setColors.stayActif = true;
         slot.setColors.switchColors(ButtonChangeChilds.buttonState.pressed);
+        slot.setColors.stayActif = true;
         picked.Add(btn);
 
         if (picked.Count < numSyllables)

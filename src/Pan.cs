@@ -20,7 +20,7 @@ public class Pan : MonoBehaviour
         public RectTransform target;
         public Transition mode;
         public float delayIn, delayOut, timeIn, timeOut;
-        internal Vector2 hiddenPos;
+        internal Vector2? hiddenPos;
 
         /// <summary>
         /// Takes the target where it stands as shown; it hides one of its own widths or heights
@@ -57,7 +57,11 @@ public class Pan : MonoBehaviour
     {
         foreach (Anim a in anim)
         {
-            a.target.anchoredPosition = a.hiddenPos;
+            if (a.hiddenPos == null)
+            {
+                a.init();
+            }
+            a.target.anchoredPosition = a.hiddenPos.Value;
         }
     }
 }

@@ -31,6 +31,7 @@ public class GameTests : SceneTest
         Click(gar);
         Assert.Same(game.sfx_clickSyll[0], AudioSource.lastClipPlayed);
         Assert.Equal("GAR", game.syllFound[0].wordText.text);
+        Assert.Same(game.syllFound[0].BtnOn, game.syllFound[0].GetComponent<Image>().sprite);
         Assert.Equal(red, gar.GetComponent<Image>().color);
         Click(OnBoard("den"));
         Assert.Same(game.sfx_clickSyll[1], AudioSource.lastClipPlayed);

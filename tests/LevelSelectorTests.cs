@@ -6,9 +6,11 @@ using Xunit;
 public class LevelSelectorTests : SceneTest
 {
     readonly LevelSelector selector;
+    readonly Game game;
 
     public LevelSelectorTests()
     {
+        game = BuildGame();
         selector = Add<LevelSelector>("LevelSelector");
         selector.levelStateSFX = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
         selector.popupPackLocked = Child("PopupPackLocked", selector.gameObject, false);
@@ -17,11 +19,12 @@ public class LevelSelectorTests : SceneTest
         selector.lockers = new ButtonLock[0];
     }
 
-    ButtonLevel Level(int num, LevelState state, int cards = 0)
+    ButtonLevel Level(int num, LevelState state, int cards = 0, Difficulty difficulty = Difficulty.Medium)
     {
         ButtonLevel btn = Add<ButtonLevel>("Level", selector.gameObject);
         btn.numLevel = num;
         btn.levelState = state;
+        btn.gameDifficulty = difficulty;
         btn.btnColors = Colors(btn.gameObject.AddComponent<Image>(), Add<Image>("Icon", btn.gameObject), Add<Text>("Label", btn.gameObject), Add<Text>("Num", btn.gameObject), Add<Text>("Words", btn.gameObject));
         btn.level = new[] { (Text)btn.btnColors.elements[2].GElement, (Text)btn.btnColors.elements[3].GElement };
         btn.btnColorsByState = btn.textLevelColorsByState = btn.textColorsByState = new[] { State(grey), State(Color.white), State(green) };
@@ -57,9 +60,10 @@ public class LevelSelectorTests : SceneTest
     public void LevelClickStartsTheLevelUnlessLocked()
     {
         UI ui = Add<UI>("UI");
-        Game game = BuildGame();
         ButtonLevel locked = Level(3, LevelState.Locked);
         ButtonLevel open = Level(2, LevelState.Unlocked);
+        ButtonLevel hard = Level(1, LevelState.Unlocked, 0, Difficulty.Hard);
+        ButtonLevel extrem = Level(1, LevelState.Unlocked, 0, Difficulty.Extrem);
         Play();
         Click(locked);
         ui.inAnim = true;
@@ -69,7 +73,20 @@ public class LevelSelectorTests : SceneTest
         Click(open);
         Assert.True(game.panInGame.activeSelf && game.canPlay);
         Assert.Equal(2, game.currentLevel);
-        Assert.Equal(new[] { "gar", "ket", "lic", "low", "mar", "pil", "ter", "win" }, game.board.Select(b => b.word).OrderBy(w => w));
+        Assert.Equal(new[] { "gar", "ket", "lic", "low", "mar", "pil", "ter", "win" }, game.board.Select(b => b.word).Where(w => w.Length > 0).OrderBy(w => w));
+
+        // Hard words are three syllables of three letters, Extrem words four of two.
+        foreach ((ButtonLevel level, string[] words, int size) in new[] { (hard, new[] { "butterfly", "wonderful", "carpenter", "forgotten" }, 3), (extrem, new[] { "decorate", "tomatoes", "potatoes", "renovate" }, 2) })
+        {
+            Click(level);
+            Frames(1);
+            string[] sylls = words.SelectMany(w => Enumerable.Range(0, w.Length / size).Select(i => w.Substring(i * size, size))).ToArray();
+            Assert.Equal(sylls.OrderBy(w => w), game.board.Select(b => b.word).Where(w => w.Length > 0).OrderBy(w => w));
+            foreach (string syll in sylls.Take(words[0].Length / size)) Click(OnBoard(syll));
+            Assert.True(game.wordFound.isFound);
+            Assert.Equal(words[0], game.wordFound.word);
+            Frames(12);
+        }
     }
 
     [Fact]

@@ -100,7 +100,7 @@ public abstract class SceneTest : IDisposable
     }
 
     /// <summary>
-    /// Game with its hidden in-game panel: eight syllable buttons, four slots and the found word.
+    /// Game with its hidden in-game panel: sixteen syllable buttons, four slots and the found word.
     /// </summary>
     protected Game BuildGame()
     {
@@ -109,7 +109,7 @@ public abstract class SceneTest : IDisposable
         game.colorFound = green;
         game.colorAlreadyFound = blue;
         game.panInGame = Child("InGame", game.gameObject, false);
-        game.board = Enumerable.Range(0, 8).Select(i => Syllable("Syllable" + i, game.panInGame)).ToArray();
+        game.board = Enumerable.Range(0, 16).Select(i => Syllable("Syllable" + i, game.panInGame)).ToArray();
         game.syllFound = Enumerable.Range(0, 4).Select(i => Syllable("Slot" + i, game.panInGame)).ToArray();
         game.wordFound = Add<WordFound>("WordFound", game.panInGame);
         game.wordFound.syllables = Enumerable.Range(0, 4).Select(i => Add<Text>("Syll" + i, game.wordFound.gameObject)).ToList();

@@ -203,24 +203,28 @@ public class WidgetTests : SceneTest
             rect.sizeDelta = new Vector2(100, 50);
             Pan pan = Add<Pan>("Pan", side);
             pan.gameObject.SetActive(false);
-            pan.anim = new[] { new Pan.Anim { target = rect } };
+            RectTransform header = Child("Header", side).GetComponent<RectTransform>();
+            header.anchoredPosition = new Vector2(0, 300);
+            header.sizeDelta = new Vector2(100, 40);
+            pan.anim = new[] { new Pan.Anim { target = header, mode = Pan.Transition.Top }, new Pan.Anim { target = rect } };
             check.objectsNeedToDisable.Add(listed);
-            check.objectNeedToMove.Add(new UiElement { rectTransform = rect, affectPosition = true, newPosition = new Vector3(0, 30, 0), affectScale = true, newScale = new Vector3(2, 2, 1), pan = pan, affectTransition = true, newTransition = Pan.Transition.Left });
+            check.objectNeedToMove.Add(new UiElement { rectTransform = rect, affectPosition = true, newPosition = new Vector3(0, 30, 0), affectScale = true, newScale = new Vector3(2, 2, 1), pan = pan, panIndex = 1, affectTransition = true, newTransition = Pan.Transition.Left });
             side.SetActive(true);
             return (check, listed, rect, pan);
         }
         var google = Layout("Google");
         Assert.True(google.listed);
         Assert.Equal(Vector3.one, google.rect.localScale);
-        Assert.Equal(Pan.Transition.None, google.pan.anim[0].mode);
+        Assert.Equal(Pan.Transition.None, google.pan.anim[1].mode);
 
         AndroidPlugin.Core.onAmazonStore = true;
         var amazon = Layout("Amazon");
         Assert.False(amazon.listed);
         Assert.Equal(new Vector3(2, 2, 1), amazon.rect.localScale);
-        Assert.Equal(Pan.Transition.Left, amazon.pan.anim[0].mode);
-        // Ready to show: hidden one width to the left of its new position.
+        Assert.Equal(Pan.Transition.Left, amazon.pan.anim[1].mode);
+        // Ready to show: hidden one width to the left of its new position, the header one height above.
         Assert.Equal(new Vector2(-100, 30), amazon.rect.anchoredPosition);
+        Assert.Equal(new Vector2(0, 340), amazon.pan.anim[0].target.anchoredPosition);
     }
 
     [Fact]
