@@ -14,8 +14,8 @@ public class ScriptFieldIntObservable
 	{
 		get
 		{
-			if (script == null || script.GetType().GetField(fieldName) == null) return null;
-			return script.GetType().GetField(fieldName).GetValue(script) as IObservable<int>;
+			System.Reflection.FieldInfo info = script == null ? null : script.GetType().GetField(fieldName);
+			return info == null ? null : info.GetValue(script) as IObservable<int>;
 		}
 	}
 }
