@@ -50,7 +50,7 @@ public class ButtonBubble : MonoBehaviour
         int id = -1;
         for (int i = 0; i < rects.Count; i++)
         {
-            if (rects[i].localScale == Vector3.zero)
+            if (rects[i] != null && rects[i].localScale == Vector3.zero)
             {
                 id = i;
                 break;
@@ -64,14 +64,14 @@ public class ButtonBubble : MonoBehaviour
 
         // A white normal tint means the visible colour comes from the sprite, so the bubble
         // samples the texture's centre pixel; this needs the texture to be readable.
-        if (targetColor.NormalColor == Color.white && targetColor.Affected)
+        if (targetColor.NormalColor == Color.white && targetColor.Affected && targetColor.GElement != null)
         {
             Texture2D txturTarget = targetColor.GElement.GetComponent<Image>().sprite.texture;
             targetImageColor = txturTarget.GetPixel(txturTarget.width / 2, txturTarget.height / 2);
         }
         else
         {
-            targetImageColor = targetColor.GElement.color;
+            targetImageColor = targetColor.GElement != null ? targetColor.GElement.color : targetColor.OElement.effectColor;
         }
 
 
@@ -87,6 +87,7 @@ public class ButtonBubble : MonoBehaviour
 
     private IEnumerator StartAnim(int id, Transform target, Vector2 pos)
     {
+        Color targetImageColor = this.targetImageColor;
         if (target.FindChild("mask") != null)
         {
             rects[id].SetParent(target.FindChild("mask"));
@@ -114,7 +115,8 @@ public class ButtonBubble : MonoBehaviour
 
 
 
-        while (lerp < 1)
+        // A target destroyed meanwhile takes the bubble with it.
+        while (lerp < 1 && rects[id] != null)
         {
             // timeAnim must be above zero, or lerp jumps straight to 1 and the bubble is reset on
             // the first frame.
@@ -145,6 +147,17 @@ public class ButtonBubble : MonoBehaviour
     /// </summary>
     private void Reset(int id)
     {
+        if (rects[id] == null)
+        {
+            // A copy of a living bubble takes the lost one's place.
+            RectTransform living = rects.Find(r => r != null);
+            if (living == null)
+            {
+                return;
+            }
+            rects[id] = Instantiate(living, transform);
+            imgs[id] = rects[id].GetComponent<Image>();
+        }
         if (rects[id].parent != transform)
         {
             rects[id].SetParent(transform);

@@ -121,7 +121,7 @@ public class ButtonChangeChilds : MonoBehaviour, IEventSystemHandler, IPointerEn
                 advancedButton.enabled = true;
                 onBtn = true;
 
-                if (pressed)
+                if (pressed && advancedButton.interactable)
                     switchColors(buttonState.pressed);
             }
         }
@@ -134,7 +134,7 @@ public class ButtonChangeChilds : MonoBehaviour, IEventSystemHandler, IPointerEn
             {
                 advancedButton.enabled = false;
                 onBtn = false;
-                switchColors(buttonState.normal);
+                isDisabled(!advancedButton.interactable);
             }
         }
     }
@@ -199,7 +199,7 @@ public class ButtonChangeChilds : MonoBehaviour, IEventSystemHandler, IPointerEn
                     // with none, the first element is used, so elements must not be empty.
                     foreach (ElementsChildColors item in elements)
                     {
-                        if (item.GElement.name == "foreground")
+                        if (item.GElement != null && item.GElement.name == "foreground")
                         {
                             targetColor = item;
                         }

@@ -14,6 +14,14 @@ public class ChangeFlag : MonoBehaviour
         Prefs.Instance.pref_lastLangUsed.onchange +=goChangeFlag;
         goChangeFlag(Prefs.Instance.pref_lastLangUsed.val);
     }
+
+    void OnDestroy ()
+    {
+        if (Prefs.Instance != null)
+        {
+            Prefs.Instance.pref_lastLangUsed.onchange -= goChangeFlag;
+        }
+    }
 	
 	// Update is called once per frame
 	void Update ()

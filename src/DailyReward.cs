@@ -31,14 +31,15 @@ public class DailyReward : MonoBehaviour {
             if (Prefs.Instance.pref_nbLaunch.val > 0){
                 lastRank = pref_rank.val;
 
-                // Exactly one whole day past the reset time moves the rank up, capped at 3.
-                if ((now-pref_timeToReset.val).Days == 1) {
+                // A launch within a day of the reset time (the next day) moves the rank up, capped
+                // at 3.
+                if ((now-pref_timeToReset.val).Days == 0) {
                     if (pref_rank.val < 3) {
                         pref_rank.val++;
                     }
-                } else if ((now-pref_timeToReset.val).Days > 1) {
-                    // A gap of two or more days lowers the rank but not below 1; rank 0 is raised
-                    // to 1 so a returning player still gets a reward.
+                } else if ((now-pref_timeToReset.val).Days > 0) {
+                    // A gap of one missed day or more lowers the rank but not below 1; rank 0 is
+                    // raised to 1 so a returning player still gets a reward.
                     if (pref_rank.val > 1) {
                         pref_rank.val--;
                     } else if (pref_rank.val == 0) {
@@ -47,9 +48,8 @@ public class DailyReward : MonoBehaviour {
                 }
             }
 
-            // Adds today's elapsed time of day to now, so at 10:30 the next reset is at 21:00, not
-            // at midnight.
-            pref_timeToReset.val = now.AddHours(now.Hour).AddMinutes(now.Minute).AddSeconds(now.Second).AddMilliseconds(now.Millisecond);
+            // The next reset is at the coming midnight.
+            pref_timeToReset.val = now.Date.AddDays(1);
 
             // Rank 0 means no reward yet; the rating prompt may show instead.
             if (pref_rank.val > 0) {

@@ -72,6 +72,7 @@ public class DictionaryEditor : MonoBehaviour {
             string[] _ocrsAll = _ocrs.text.Split ("\n"[0]);
             string[] allWords = txt.text.Split ("\n"[0]);
             syllInfo.Clear ();
+            syllWeight.Clear ();
             // One SyllInfo per non-empty syllable line, in file order.
             for (int i = 0; i < _ocrsAll.Length; i++) { // For all the syllables
                 if (!string.IsNullOrEmpty (_ocrsAll[i])) {
@@ -189,7 +190,7 @@ public class DictionaryEditor : MonoBehaviour {
                 int weight = syllInfo[c].syllable.occurrence + syllInfo[c].leftSyllable.Count + syllInfo[c].rightSyllable.Count;
                 
                 // Each weight is added as many times as its value, so the list grows by the square
-                // of each weight and is never cleared here.
+                // of each weight.
                 for (int d = 0; d < weight; d++) {
                     syllWeight.Add(weight);
                 }

@@ -57,6 +57,12 @@ public class GPGSSwitch : MonoBehaviour {
         onChange();
     }
 
+    void OnDestroy () {
+        CollectionEventManager.eventGameServices_onSignInSucceeded -= onChange;
+        CollectionEventManager.eventGameServices_onSignInFailed -= onChange;
+        CollectionEventManager.eventGameServices_onSignInCanceled -= onChange;
+    }
+
     public void ShowPopup () {
         if (CheckAmazon.isAmazon ()) {
             return;

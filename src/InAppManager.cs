@@ -234,7 +234,7 @@ public class InAppManager : MonoBehaviour {
 	public void InitFree(){
 		DateTime now = DateTime.Now;
 		if (now > pref_timeToReset.val) {
-			pref_timeToReset.val = now.AddHours(now.Hour).AddMinutes(now.Minute).AddSeconds(now.Second).AddMilliseconds(now.Millisecond);
+			pref_timeToReset.val = now.Date.AddDays(1);
 			ResetBtns();
 		}
 		checkBtns();

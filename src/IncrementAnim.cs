@@ -158,6 +158,9 @@ public class IncrementAnim : MonoBehaviour
         // were missed.
         if (!isActif)
         {
+            if (!usePref) {
+                currentValue = newVal;
+            }
             lastValue = usePref ? pref.f.Get() : currentValue;
             return;
         }

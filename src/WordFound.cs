@@ -75,8 +75,10 @@ public class WordFound : MonoBehaviour {
 					StopCoroutine(Cour);
 					foreach (Text syl2 in syllables)
 					{
+						syl2.GetComponent<RectTransform>().localScale = Vector3.one;
 						OnFinish(syl2, true);
 					}
+					transform.localScale = Vector3.one;
 				}
 				syl.GetComponent<RectTransform>().localScale = Vector3.one;
 				StartCoroutine(Cour = AnimBump(syl.GetComponent<RectTransform>()));

@@ -98,6 +98,7 @@ public class introscreencacheditems : MonoBehaviour {
 			}
 			System.IO.FileStream fs = System.IO.File.OpenRead(Application.persistentDataPath + "/imgcache/" + fname);
 			tempbytes = IntroScreenImageCacheManager.ReadFully (fs);
+			fs.Close();
 			// LoadImage resizes the texture to the image's own size, so 200×200 is only a starting
 			// size.
 			Texture2D t = new Texture2D(200,200,TextureFormat.ARGB32, false);

@@ -31,7 +31,7 @@ public class DailyRewardTests : SceneTest
         root.SetActive(true);
         prefs.pref_nbLaunch.val = 4;
         reward.pref_rank.val = 1;
-        reward.pref_timeToReset.val = DateTime.Now.AddDays(-1).AddHours(-1);
+        reward.pref_timeToReset.val = DateTime.Now.AddHours(-1);
         Frames(1);
         Assert.Equal(2, reward.pref_rank.val);
         Assert.Equal(10, prefs.pref_nbClovers.val);
@@ -41,7 +41,7 @@ public class DailyRewardTests : SceneTest
         Assert.Equal("+15", reward.textsReward[2].text);
         Assert.Equal(new[] { true, false, false, false }, reward.arrows.Select(a => a.activeSelf));
         Assert.True(reward.ranks[0].GetComponent<UITweenColor>().isPlaying && reward.ranks[1].GetComponent<UITweenColor>().isPlaying);
-        Assert.True(reward.pref_timeToReset.val > DateTime.Now);
+        Assert.Equal(DateTime.Today.AddDays(1), reward.pref_timeToReset.val);
         Assert.False(home.ask4rate.popup.activeSelf);
 
         reward.HideDailyReward();
@@ -66,12 +66,11 @@ public class DailyRewardTests : SceneTest
     }
 
     [Theory]
-    [InlineData(1, 1, 2)]
-    [InlineData(3, 1, 3)]
-    [InlineData(3, 3, 2)]
-    [InlineData(1, 3, 1)]
-    [InlineData(0, 3, 1)]
-    [InlineData(2, 0, 2)]
+    [InlineData(1, 0, 2)]
+    [InlineData(3, 0, 3)]
+    [InlineData(3, 1, 2)]
+    [InlineData(1, 2, 1)]
+    [InlineData(0, 2, 1)]
     public void RankMovesByTheDaysPassed(int rank, int daysAgo, int expected)
     {
         Play();

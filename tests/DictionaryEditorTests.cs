@@ -11,6 +11,8 @@ public class DictionaryEditorTests : SceneTest
         editor.checkOccurrences = true;
         Frames(1);
         Assert.False(editor.checkOccurrences);
+        editor.checkOccurrences = true;
+        Frames(1);
         Assert.Equal(14, editor.syllInfo.Count);
         SyllInfo gar = editor.syllInfo[0];
         Assert.Equal("gar", gar.syllable.syllable);

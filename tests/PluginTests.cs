@@ -48,6 +48,10 @@ public class PluginTests : SceneTest
         AndroidPlugin.Core.onAmazonStore = true;
         sw.goLeaderboards();
         Assert.False(GameServices.isSignedIn());
+        AndroidPlugin.Core.onAmazonStore = false;
+        Object.Destroy(sw);
+        PluginUtils.shared.PlayServicesLogin();
+        Assert.Equal("CONNECT", sw.texts[1].text);
     }
 
     [Fact]

@@ -132,6 +132,6 @@ public class ShopTests : SceneTest
         shop.InitFree();
         Assert.True(shop.freeWS.interactable);
         Assert.Equal("GO", shop.freeCloversTxt[2].text);
-        Assert.True(shop.pref_timeToReset.val > DateTime.Now);
+        Assert.Equal(DateTime.Today.AddDays(1), shop.pref_timeToReset.val);
     }
 }

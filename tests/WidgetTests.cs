@@ -64,6 +64,7 @@ public class WidgetTests : SceneTest
         pool.timeAnim = 0.5f;
         Image bubble = Add<Image>("Bubble", pool.gameObject);
         bubble.rectTransform.sizeDelta = new Vector2(100, 100);
+        Add<Image>("Bubble2", pool.gameObject);
         Image img = Add<Image>("Button");
         img.rectTransform.sizeDelta = new Vector2(200, 60);
         img.gameObject.AddComponent<AdvancedButton>();
@@ -82,6 +83,14 @@ public class WidgetTests : SceneTest
         Frames(5);
         Assert.Same(pool.transform, bubble.transform.parent);
         Assert.Equal(Vector3.zero, bubble.transform.localScale);
+
+        // A button destroyed mid-bubble takes its bubble along; the pool gets a copy back.
+        colors.OnPointerDown(null);
+        Object.Destroy(img.gameObject);
+        Frames(1);
+        Transform[] bubbles = pool.transform.Cast<Transform>().ToArray();
+        Assert.Equal(2, bubbles.Length);
+        Assert.All(bubbles, b => Assert.True(b != null && b.localScale == Vector3.zero));
     }
 
     [Fact]
@@ -97,6 +106,9 @@ public class WidgetTests : SceneTest
         Assert.Equal(0, flag.cg.alpha);
         prefs.pref_lastLangUsed.val = (int)Lang.French;
         Assert.Same(flag.flags[(int)Lang.French], flag.icn.sprite);
+        Assert.Equal(1, flag.cg.alpha);
+        Object.Destroy(flag);
+        prefs.pref_lastLangUsed.val = (int)Lang.Chinese;
         Assert.Equal(1, flag.cg.alpha);
     }
 

@@ -48,6 +48,35 @@ namespace UnityEngine
             o.destroyed = true;
         }
 
+        /// <summary>
+        /// Copies the object that holds original, with its components and children, under parent.
+        /// </summary>
+        public static T Instantiate<T>(T original, Transform parent) where T : Component
+        {
+            GameObject copy = Copy(original.gameObject, parent);
+            copy.name = original.gameObject.name + "(Clone)";
+            return (T)copy.components[original.gameObject.components.IndexOf(original)];
+        }
+
+        static GameObject Copy(GameObject original, Transform parent)
+        {
+            GameObject go = new GameObject(original.name);
+            go.SetActive(false);
+            go.components = original.components.Select(c => (Component)c.MemberwiseClone()).ToList();
+            foreach (Component c in go.components)
+            {
+                c.gameObject = go;
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null) mb.awoken = mb.started = false;
+            }
+            go.transform = (Transform)go.components[0];
+            go.transform.children = new List<Transform>();
+            go.transform.SetParent(parent);
+            foreach (Transform child in original.transform) Copy(child.gameObject, go.transform);
+            go.SetActive(original.activeSelf);
+            return go;
+        }
+
         public static T FindObjectOfType<T>() where T : Object
         {
             return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
@@ -58,7 +87,7 @@ namespace UnityEngine
     {
         internal List<Component> components = new List<Component>();
         bool active = true;
-        public Transform transform { get; private set; }
+        public Transform transform { get; internal set; }
 
         public GameObject(string name = "GameObject")
         {
