@@ -31,9 +31,9 @@ public class ChangeFlag : MonoBehaviour
 
     void goChangeFlag(int flagID)
     {
-        // ID 15 hides the flag through the CanvasGroup while still setting a sprite, so flags
-        // needs at least 16 entries.
-        if (flagID == 15)
+        // Chinese hides the flag through the CanvasGroup while still setting a sprite, so flags
+        // needs an entry for every language.
+        if (flagID == (int)Lang.Chinese)
         {
             cg.alpha = 0;
         }
