@@ -66,8 +66,8 @@ public class ButtonBubble : MonoBehaviour
         // samples the texture's centre pixel; this needs the texture to be readable.
         if (targetColor.NormalColor == Color.white && targetColor.Affected && targetColor.GElement != null)
         {
-            Texture2D txturTarget = targetColor.GElement.GetComponent<Image>().sprite.texture;
-            targetImageColor = txturTarget.GetPixel(txturTarget.width / 2, txturTarget.height / 2);
+            Texture2D targetTexture = targetColor.GElement.GetComponent<Image>().sprite.texture;
+            targetImageColor = targetTexture.GetPixel(targetTexture.width / 2, targetTexture.height / 2);
         }
         else
         {
@@ -105,13 +105,13 @@ public class ButtonBubble : MonoBehaviour
         float targetSize = target.GetComponent<RectTransform>().sizeDelta.x;
         if (targetSize <= 0)
         {
-            RectTransform Trect = target.GetComponent<RectTransform>();
-            targetSize = Trect.parent.GetComponent<RectTransform>().sizeDelta.x + Trect.sizeDelta.x;
+            RectTransform targetRect = target.GetComponent<RectTransform>();
+            targetSize = targetRect.parent.GetComponent<RectTransform>().sizeDelta.x + targetRect.sizeDelta.x;
         }
 
         // Divisor is half the bubble's own width, so the bubble grows to twice the target's width
         // at scaleTo. Example: target 200, bubble 100 gives a ratio of 4.
-        float scaleRatio = (targetSize) / (rects[id].sizeDelta.x - ((50 * rects[id].sizeDelta.x) / 100));
+        float scaleRatio = targetSize / (rects[id].sizeDelta.x - ((50 * rects[id].sizeDelta.x) / 100));
 
 
 
