@@ -208,12 +208,11 @@ public class ButtonChangeChilds : MonoBehaviour, IEventSystemHandler, IPointerEn
                     {
                         targetColor = elements[0];
                     }
-                    int fingID = -1;
                     // The newest touch is assumed to be the one that pressed; with no touches this
                     // is -1, but Click returns before using it.
-                    fingID = Input.touchCount - 1;
+                    int touchID = Input.touchCount - 1;
 
-                    bubblesFx.Click(transform, targetColor, fingID);
+                    bubblesFx.Click(transform, targetColor, touchID);
                 }
             }
         }
