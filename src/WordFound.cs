@@ -196,7 +196,7 @@ public class WordFound : MonoBehaviour {
 					text.color = Color.Lerp(text.color, Game.Instance.textColorBase, Time.deltaTime / (timeFade / 2f));
 					yield return 0;
 				}
-				OnFinish(target.GetComponent<Text>());
+				OnFinish(text);
 			}
 			else
 			{
@@ -215,7 +215,7 @@ public class WordFound : MonoBehaviour {
 
 				foreach (Text syl in syllables)
 				{
-					OnFinish(syl.GetComponent<Text>());
+					OnFinish(syl);
 				}
 			}
 			Cour = null;
