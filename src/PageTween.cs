@@ -206,7 +206,7 @@ public class UITweenFill : MonoBehaviour
 
 	protected bool _isForward = false, _isReverse = false;
 	protected float startTime;
-	protected UnityEngine.UI.Image rt;
+	protected UnityEngine.UI.Image image;
 	protected bool init;
 	/// <summary>
 	/// Applied to the Image on every Play and PlayReverse, so it overrides any fill method set on
@@ -224,12 +224,12 @@ public class UITweenFill : MonoBehaviour
 		if (init)
 			return;
 		init = true;
-		rt = GetComponent<UnityEngine.UI.Image>();
+		image = GetComponent<UnityEngine.UI.Image>();
 
 		if (fromCurrent)
-			from = rt.fillAmount;
+			from = image.fillAmount;
 		if (toCurrent)
-			to = rt.fillAmount;
+			to = image.fillAmount;
 	}
 
 	void Start()
@@ -257,7 +257,7 @@ public class UITweenFill : MonoBehaviour
 			lerp += (1f / time) * Time.deltaTime;
 			lerp = Mathf.Clamp01(lerp);
 			
-			rt.fillAmount = mfrom + (mto - mfrom) * curve.Evaluate(lerp);
+			image.fillAmount = mfrom + (mto - mfrom) * curve.Evaluate(lerp);
 
 			if (lerp >= 1)
 			{
@@ -307,8 +307,8 @@ public class UITweenFill : MonoBehaviour
 		InitG();
 		mfrom = from;
 		mto = to;
-		rt.fillMethod = FillMethod;
-		rt.fillAmount = mfrom;
+		image.fillMethod = FillMethod;
+		image.fillAmount = mfrom;
 		startTime = Time.time;
 		lerp = 0f;
 		_isForward = true;
@@ -319,8 +319,8 @@ public class UITweenFill : MonoBehaviour
 		InitG();
 		mfrom = to;
 		mto = from;
-		rt.fillMethod = FillMethod;
-		rt.fillAmount = mfrom;
+		image.fillMethod = FillMethod;
+		image.fillAmount = mfrom;
 		startTime = Time.time;
 		lerp = 0f;
 		_isReverse = true;
@@ -598,7 +598,7 @@ public class UITweenAlpha : MonoBehaviour
 	/// <summary>
 	/// Needs a CanvasGroup on the same object; the alpha is tweened on the group, not on a Graphic.
 	/// </summary>
-	protected CanvasGroup rt;
+	protected CanvasGroup canvasGroup;
 	protected bool init;
 	
 	protected UnityEngine.UI.Graphic graphic;
@@ -613,12 +613,12 @@ public class UITweenAlpha : MonoBehaviour
 		if (init)
 			return;
 		init = true;
-		rt = GetComponent<CanvasGroup>();
+		canvasGroup = GetComponent<CanvasGroup>();
 		
 		if (fromCurrent)
-			from = rt.alpha;
+			from = canvasGroup.alpha;
 		if (toCurrent)
-			to = rt.alpha;
+			to = canvasGroup.alpha;
 	}
 	
 	void Start()
@@ -644,7 +644,7 @@ public class UITweenAlpha : MonoBehaviour
 			lerp += (1f / time) * Time.deltaTime;
 			lerp = Mathf.Clamp01(lerp);
 
-			rt.alpha = mfrom + (mto - mfrom) * curve.Evaluate(lerp);
+			canvasGroup.alpha = mfrom + (mto - mfrom) * curve.Evaluate(lerp);
 			
 			if (lerp >= 1)
 			{
@@ -693,7 +693,7 @@ public class UITweenAlpha : MonoBehaviour
 		mfrom = from;
 		mto = to;
 
-		rt.alpha = mfrom;
+		canvasGroup.alpha = mfrom;
 		startTime = Time.time;
 		lerp = 0f;
 		_isForward = true;
@@ -705,7 +705,7 @@ public class UITweenAlpha : MonoBehaviour
 		mfrom = to;
 		mto = from;
 
-		rt.alpha = mfrom;
+		canvasGroup.alpha = mfrom;
 		startTime = Time.time;
 		lerp = 0f;
 		_isReverse = true;
