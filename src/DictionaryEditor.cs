@@ -56,30 +56,30 @@ public class DictionaryEditor : MonoBehaviour {
     }
 
     public void CheckOccurrences () {
-        string numDiff = (numSyllables == 2  ? "Medium" : (numSyllables == 3  ? "Hard" : "Extrem"));
+        string diffName = (numSyllables == 2  ? "Medium" : (numSyllables == 3  ? "Hard" : "Extrem"));
         // The word-list folder name for each syllable count: 2 uses 6, 3 uses 9, 4 uses 8.
         string wordsNum = (numSyllables == 2  ? "6" : (numSyllables == 3  ? "9" : "8"));
 
-        TextAsset _ocrs = (Resources.Load("Dict/Syllables/" + numDiff + "/" + Game.langName(gameLang) + "syll" + wordsNum, typeof(TextAsset))) as TextAsset;
-        TextAsset txt = (Resources.Load ("Dict/" + wordsNum + "/" + Game.langName(gameLang) + wordsNum, typeof(TextAsset))) as TextAsset;
+        TextAsset syllablesFile = Resources.Load("Dict/Syllables/" + diffName + "/" + Game.langName(gameLang) + "syll" + wordsNum, typeof(TextAsset)) as TextAsset;
+        TextAsset wordsFile = Resources.Load ("Dict/" + wordsNum + "/" + Game.langName(gameLang) + wordsNum, typeof(TextAsset)) as TextAsset;
 
         // Overrides the inspector value so slicing matches the language and syllable count.
         syllSize = Game.checkSyllablesSize(gameLang, numSyllables);
 
-        if (_ocrs != null && txt != null) {
+        if (syllablesFile != null && wordsFile != null) {
             // Splits on newline only; a trailing carriage return stays in each entry and would
             // stop matches.
-            string[] _ocrsAll = _ocrs.text.Split ("\n"[0]);
-            string[] allWords = txt.text.Split ("\n"[0]);
+            string[] allSyllables = syllablesFile.text.Split ("\n"[0]);
+            string[] allWords = wordsFile.text.Split ("\n"[0]);
             syllInfo.Clear ();
             syllWeight.Clear ();
             // One SyllInfo per non-empty syllable line, in file order.
-            for (int i = 0; i < _ocrsAll.Length; i++) { // For all the syllables
-                if (!string.IsNullOrEmpty (_ocrsAll[i])) {
+            for (int i = 0; i < allSyllables.Length; i++) { // For all the syllables
+                if (!string.IsNullOrEmpty (allSyllables[i])) {
                     SyllInfo si = new SyllInfo ();
 
                     SyllablesCount syllable = new SyllablesCount ();
-                    syllable.syllable = _ocrsAll [i];
+                    syllable.syllable = allSyllables [i];
                     // Starts at 1, so a syllable found in no word still gets occurrence 1 and
                     // weight at least 1.
                     syllable.occurrence = 1;
@@ -103,24 +103,24 @@ public class DictionaryEditor : MonoBehaviour {
                             string syll4 = (numSyllables == 4 ? allWords [j].Substring (syllSize * 3, syllSize) : string.Empty);
 
                             // A word counts once even if the syllable appears in it twice.
-                            if (syll1 == _ocrsAll [i] || syll2 == _ocrsAll [i] || syll3 == _ocrsAll [i] || syll4 == _ocrsAll [i]) { // If the syllable we are checking is in the same word
+                            if (syll1 == allSyllables [i] || syll2 == allSyllables [i] || syll3 == allSyllables [i] || syll4 == allSyllables [i]) { // If the syllable we are checking is in the same word
                                 syllable.occurrence++;
                                 // Each neighbour matching any listed syllable is counted once per
                                 // pass over the list, so a syllable listed twice is counted twice.
-                                for (int k = 0; k < _ocrsAll.Length; k++) {
-                                    if (!string.IsNullOrEmpty (_ocrsAll [k])) { // Search for left/right
+                                for (int k = 0; k < allSyllables.Length; k++) {
+                                    if (!string.IsNullOrEmpty (allSyllables [k])) { // Search for left/right
                                         SyllablesCount _left = new SyllablesCount ();
                                         SyllablesCount _right = new SyllablesCount ();
  
-                                        if (_ocrsAll[i] == syll1 && syll2 == _ocrsAll[k]) { // if first syllable, no need to check if left syllable
+                                        if (allSyllables[i] == syll1 && syll2 == allSyllables[k]) { // if first syllable, no need to check if left syllable
                                             _right.syllable = syll2;
                                             _right.occurrence = 1;
 
                                         }
 
-                                        if (_ocrsAll[i] == syll2) { // if _ocrsAll [i] == syll2, there is 2 possibilities : 1st is syll1, 2nd is syll3 
-                                            if (syll1 == _ocrsAll[k] || syll3 == _ocrsAll[k]){
-                                                if (syll1 == _ocrsAll[k]){
+                                        if (allSyllables[i] == syll2) { // if allSyllables [i] == syll2, there is 2 possibilities : 1st is syll1, 2nd is syll3 
+                                            if (syll1 == allSyllables[k] || syll3 == allSyllables[k]){
+                                                if (syll1 == allSyllables[k]){
                                                     _left.syllable = syll1;
                                                     _left.occurrence = 1;
                                                 } else {
@@ -130,9 +130,9 @@ public class DictionaryEditor : MonoBehaviour {
                                             }
                                         }
 
-                                        if (_ocrsAll[i] == syll3) { // if _ocrsAll [i] == syll3, there is 2 possibilities : 1st is syll2, 2nd is syll4
-                                            if (syll2 == _ocrsAll[k] || syll4 == _ocrsAll[k]){
-                                                if (syll2 == _ocrsAll[k]){
+                                        if (allSyllables[i] == syll3) { // if allSyllables [i] == syll3, there is 2 possibilities : 1st is syll2, 2nd is syll4
+                                            if (syll2 == allSyllables[k] || syll4 == allSyllables[k]){
+                                                if (syll2 == allSyllables[k]){
                                                     _left.syllable = syll2;
                                                     _left.occurrence = 1;
                                                 } else {
@@ -142,7 +142,7 @@ public class DictionaryEditor : MonoBehaviour {
                                             }
                                         }
 
-                                        if (_ocrsAll[i] == syll4 && syll3 == _ocrsAll[k] &&  syll3 == _ocrsAll[k]) { // if last syllable, only the left syllable (syll3) is checked
+                                        if (allSyllables[i] == syll4 && syll3 == allSyllables[k]) { // if last syllable, only the left syllable (syll3) is checked
                                             _left.syllable = syll3;
                                             _left.occurrence = 1;
                                         }
