@@ -222,8 +222,7 @@ public class InAppManager : MonoBehaviour {
             adsSpriteFromSettings.SetActive(false);
         // Move I.ACHIEV button
         popupAchiev.SetParent(goAchiev);
-        var b = new Vector2(0.5f, 1);
-        popupAchiev.anchorMax = popupAchiev.anchorMin =b;
+        popupAchiev.anchorMax = popupAchiev.anchorMin = new Vector2(0.5f, 1);
         popupAchiev.localPosition = new Vector2(0, -10f);
     }
 
